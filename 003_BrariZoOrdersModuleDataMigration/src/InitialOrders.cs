@@ -1,0 +1,14 @@
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Metadata;
+using Microsoft.EntityFrameworkCore.Migrations;
+using BrariZo.OrdersModule.Data.Repositories;
+
+namespace BrariZo.OrdersModule.Data.Migrations
+{
+    /// <inheritdoc />
+    [DbContext(typeof(OrderDbContext))]
+    [Migration("20190530163834_InitialOrders")]
+    public partial class InitialOrders : Migration
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Microsoft.EntityFrameworkCore.Migrations;
+using Npgsql.EntityFrameworkCore.PostgreSQL.Metadata;
+using BrariZo.CartModule.Data.Repositories;
+
+#nullable disable
+
+namespace BrariZo.CartModule.Data.PostgreSql.Migrations;
+
+public partial class Initial : Migration
+{
+}

@@ -1,0 +1,12 @@
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using BrariZo.OrdersModule.Data.Repositories;
+
+namespace BrariZo.OrdersModule.Data.MySql.Migrations
+{
+    [DbContext(typeof(OrderDbContext))]
+    [Migration("20230221142500_Initial")]
+    public partial class Initial : Migration
+    {
+    }
+}
