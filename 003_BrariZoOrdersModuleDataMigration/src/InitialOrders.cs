@@ -10,5 +10,16 @@ namespace BrariZo.OrdersModule.Data.Migrations
     [Migration("20190530163834_InitialOrders")]
     public partial class InitialOrders : Migration
     {
+        /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            OrderTables.Up(migrationBuilder, "Money", "[CustomerOrderId] IS NOT NULL", 128);
+        }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            OrderTables.Down(migrationBuilder);
+        }
     }
 }

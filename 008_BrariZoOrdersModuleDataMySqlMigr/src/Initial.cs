@@ -8,5 +8,16 @@ namespace BrariZo.OrdersModule.Data.MySql.Migrations
     [Migration("20230221142500_Initial")]
     public partial class Initial : Migration
     {
+        /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            OrderTables.Up(migrationBuilder, "decimal(18,4)", null, 64);
+        }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            OrderTables.Down(migrationBuilder);
+        }
     }
 }

@@ -28,6 +28,8 @@ public static class Program
                                                    check <storeId> [country]
                                                    plan <storeId> '<sections json>'
                                                    apply <storeId> '<sections json>'
+               BrariZo.BackEnd.Example migrate <mysql|postgresql|sqlserver> "<connection string>"
+               BrariZo.BackEnd.Example script <mysql|postgresql|sqlserver>
         """;
 
     public static readonly JsonSerializerOptions Json = new()
@@ -48,6 +50,18 @@ public static class Program
 
                 return 0;
             }
+        }
+        else if (args.Length == 3 && args[0] == "migrate" && MigrationCommands.Providers.Contains(args[1]))
+        {
+            Console.WriteLine(JsonSerializer.Serialize(MigrationCommands.Migrate(args[1], args[2]), Json));
+
+            return 0;
+        }
+        else if (args.Length == 2 && args[0] == "script" && MigrationCommands.Providers.Contains(args[1]))
+        {
+            Console.WriteLine(MigrationCommands.Script(args[1]));
+
+            return 0;
         }
 
         Console.Error.WriteLine(Usage);

@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BrariZo.BackEnd.Example;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Xunit;
+
+namespace BrariZo.BackEnd.Tests;
+
+// Against the fresh test databases that BRARIZO_TEST_MYSQL and BRARIZO_TEST_POSTGRESQL name (see README).
+public class MigrationTests
+{
+    private static string ConnectionString(string variable) => Environment.GetEnvironmentVariable(variable) ?? throw new InvalidOperationException($"Set {variable} to a fresh test database's connection string.");
+
+    private static IList<string> Columns(DbContext context, string table)
+    {
+        var connection = context.Database.GetDbConnection();
+        connection.Open();
+        try
+        {
+            using var command = connection.CreateCommand();
+            command.CommandText = "SELECT column_name FROM information_schema.columns WHERE table_schema = " + (context.Database.ProviderName.Contains("MySql") ? "DATABASE()" : "current_schema()") + " AND table_name = @table";
+            var parameter = command.CreateParameter();
+            parameter.ParameterName = "table";
+            parameter.Value = table;
+            command.Parameters.Add(parameter);
+            using var reader = command.ExecuteReader();
+            var result = new List<string>();
+            while (reader.Read())
+            {
+                result.Add(reader.GetString(0));
+            }
+
+            return result;
+        }
+        finally
+        {
+            connection.Close();
+        }
+    }
+
+    // Migrates the provider's every context, checks the tables, then migrates each back to 0.
+    private static void MigrateAndBack(string provider, string connectionString, IDictionary<string, string[]> applied, IDictionary<string, string[]> columns)
+    {
+        var result = MigrationCommands.Migrate(provider, connectionString);
+
+        Assert.Equal(applied.OrderBy(x => x.Key), result.OrderBy(x => x.Key).Select(x => KeyValuePair.Create(x.Key, x.Value.ToArray())));
+        var contexts = MigrationCommands.CreateContexts(provider, connectionString);
+        foreach (var (table, expected) in columns)
+        {
+            Assert.Superset(expected.ToHashSet(), Columns(contexts[0], table).ToHashSet());
+        }
+
+        foreach (var context in contexts)
+        {
+            context.GetService<IMigrator>().Migrate("0");
+        }
+
+        Assert.All(columns.Keys, table => Assert.Empty(Columns(contexts[0], table)));
+    }
+
+    [Fact]
+    public void Migrate_MySql_CreatesTheTables_AndBackTo0DropsThem()
+    {
+        MigrateAndBack("mysql", ConnectionString("BRARIZO_TEST_MYSQL"),
+            new Dictionary<string, string[]> { ["OrderDbContext"] = ["20230221142500_Initial"] },
+            new Dictionary<string, string[]>
+            {
+                ["CustomerOrder"] = ["Id", "Number", "ShoppingCartId", "RowVersion", "Total", "TaxPercentRate"],
+                ["OrderLineItem"] = ["Id", "CustomerOrderId", "Sku", "Price", "Weight"],
+                ["OrderConfigurationItem"] = ["Id", "LineItemId", "SectionId", "Type"],
+            });
+    }
+
+    [Fact]
+    public void Migrate_PostgreSql_CreatesTheTables_AndBackTo0DropsThem()
+    {
+        MigrateAndBack("postgresql", ConnectionString("BRARIZO_TEST_POSTGRESQL"),
+            new Dictionary<string, string[]> { ["OrderDbContext"] = ["20230221142522_Initial"] },
+            new Dictionary<string, string[]>
+            {
+                ["CustomerOrder"] = ["Id", "Number", "ShoppingCartId", "RowVersion", "Total", "TaxPercentRate"],
+                ["OrderLineItem"] = ["Id", "CustomerOrderId", "Sku", "Price", "Weight"],
+                ["OrderConfigurationItem"] = ["Id", "LineItemId", "SectionId", "Type"],
+            });
+    }
+
+    [Fact]
+    public void Script_SqlServer_CreatesTheOrdersTablesThenAddsSectionName()
+    {
+        var script = MigrationCommands.Script("sqlserver");
+
+        var created = script.IndexOf("CREATE TABLE [OrderConfigurationItem] (", StringComparison.Ordinal);
+        var added = script.IndexOf("ALTER TABLE [OrderConfigurationItem] ADD [SectionName] nvarchar(256) NULL;", StringComparison.Ordinal);
+        Assert.InRange(created, 0, added);
+        Assert.Contains("[Total] Money NOT NULL", script);
+        Assert.Contains("WHERE [CustomerOrderId] IS NOT NULL", script);
+    }
+}
