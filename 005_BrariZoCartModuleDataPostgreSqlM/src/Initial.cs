@@ -8,4 +8,15 @@ namespace BrariZo.CartModule.Data.PostgreSql.Migrations;
 
 public partial class Initial : Migration
 {
+    /// <inheritdoc />
+    protected override void Up(MigrationBuilder migrationBuilder)
+    {
+        CartTables.Up(migrationBuilder);
+    }
+
+    /// <inheritdoc />
+    protected override void Down(MigrationBuilder migrationBuilder)
+    {
+        CartTables.Down(migrationBuilder);
+    }
 }

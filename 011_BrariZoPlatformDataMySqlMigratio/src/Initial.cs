@@ -9,5 +9,16 @@ namespace BrariZo.Platform.Data.MySql.Migrations.Security
     [Migration("20221128141556_Initial")]
     public partial class Initial : Migration
     {
+        /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            BrariZo.Platform.Security.Repositories.SecurityTables.Up(migrationBuilder, 255, column => null, "MySql:ValueGenerationStrategy", Microsoft.EntityFrameworkCore.Metadata.MySqlValueGenerationStrategy.IdentityColumn);
+        }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            BrariZo.Platform.Security.Repositories.SecurityTables.Down(migrationBuilder);
+        }
     }
 }

@@ -10,4 +10,15 @@ namespace BrariZo.Platform.Data.SqlServer.Migrations.Security;
 [Migration("20180411094757_InitialSecurity")]
 public partial class InitialSecurity : Migration
 {
+    /// <inheritdoc />
+    protected override void Up(MigrationBuilder migrationBuilder)
+    {
+        SecurityTables.Up(migrationBuilder, 450, column => $"[{column}] IS NOT NULL", "SqlServer:Identity", "1, 1");
+    }
+
+    /// <inheritdoc />
+    protected override void Down(MigrationBuilder migrationBuilder)
+    {
+        SecurityTables.Down(migrationBuilder);
+    }
 }

@@ -65,12 +65,23 @@ public class MigrationTests
     public void Migrate_MySql_CreatesTheTables_AndBackTo0DropsThem()
     {
         MigrateAndBack("mysql", ConnectionString("BRARIZO_TEST_MYSQL"),
-            new Dictionary<string, string[]> { ["OrderDbContext"] = ["20230221142500_Initial"] },
+            new Dictionary<string, string[]>
+            {
+                ["AssociationsModuleDbContext"] = [],
+                ["CartDbContext"] = ["20230221133806_Initial"],
+                ["OrderDbContext"] = ["20230221142500_Initial"],
+                ["SecurityDbContext"] = ["20221128141556_Initial"],
+            },
             new Dictionary<string, string[]>
             {
                 ["CustomerOrder"] = ["Id", "Number", "ShoppingCartId", "RowVersion", "Total", "TaxPercentRate"],
                 ["OrderLineItem"] = ["Id", "CustomerOrderId", "Sku", "Price", "Weight"],
                 ["OrderConfigurationItem"] = ["Id", "LineItemId", "SectionId", "Type"],
+                ["Cart"] = ["Id", "StoreId", "CustomerId", "Currency", "Status"],
+                ["CartLineItem"] = ["Id", "ShoppingCartId", "ProductId", "Quantity", "Price"],
+                ["AspNetUsers"] = ["Id", "NormalizedUserName", "PasswordHash", "LockoutEnd", "AccessFailedCount"],
+                ["AspNetRoleClaims"] = ["Id", "RoleId", "ClaimType", "ClaimValue"],
+                ["AspNetUserTokens"] = ["UserId", "LoginProvider", "Name", "Value"],
             });
     }
 
@@ -78,12 +89,14 @@ public class MigrationTests
     public void Migrate_PostgreSql_CreatesTheTables_AndBackTo0DropsThem()
     {
         MigrateAndBack("postgresql", ConnectionString("BRARIZO_TEST_POSTGRESQL"),
-            new Dictionary<string, string[]> { ["OrderDbContext"] = ["20230221142522_Initial"] },
+            new Dictionary<string, string[]> { ["CartDbContext"] = ["20230221133806_Initial"], ["OrderDbContext"] = ["20230221142522_Initial"] },
             new Dictionary<string, string[]>
             {
                 ["CustomerOrder"] = ["Id", "Number", "ShoppingCartId", "RowVersion", "Total", "TaxPercentRate"],
                 ["OrderLineItem"] = ["Id", "CustomerOrderId", "Sku", "Price", "Weight"],
                 ["OrderConfigurationItem"] = ["Id", "LineItemId", "SectionId", "Type"],
+                ["Cart"] = ["Id", "StoreId", "CustomerId", "Currency", "Status"],
+                ["CartLineItem"] = ["Id", "ShoppingCartId", "ProductId", "Quantity", "Price"],
             });
     }
 
@@ -97,5 +110,23 @@ public class MigrationTests
         Assert.InRange(created, 0, added);
         Assert.Contains("[Total] Money NOT NULL", script);
         Assert.Contains("WHERE [CustomerOrderId] IS NOT NULL", script);
+    }
+
+    [Fact]
+    public void Script_SqlServer_CreatesTheSecurityTables()
+    {
+        var script = MigrationCommands.Script("sqlserver");
+
+        Assert.Contains("CREATE TABLE [AspNetRoleClaims] (\n    [Id] int NOT NULL IDENTITY,\n    [RoleId] nvarchar(450) NOT NULL,", script.ReplaceLineEndings("\n"));
+        Assert.Contains("CREATE UNIQUE INDEX [UserNameIndex] ON [AspNetUsers] ([NormalizedUserName]) WHERE [NormalizedUserName] IS NOT NULL;", script);
+        Assert.Contains("VALUES (N'20180411094757_InitialSecurity'", script);
+    }
+
+    [Fact]
+    public void AssociationsModuleDbContext_OnMySql_HasNoPendingModelChanges()
+    {
+        var context = MigrationCommands.CreateContexts("mysql", null).Single(x => x.GetType().Name == "AssociationsModuleDbContext");
+
+        Assert.False(context.Database.HasPendingModelChanges());
     }
 }

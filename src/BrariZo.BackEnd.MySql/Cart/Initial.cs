@@ -1,0 +1,22 @@
+using Microsoft.EntityFrameworkCore.Migrations;
+using BrariZo.CartModule.Data.Repositories;
+
+#nullable disable
+
+namespace BrariZo.CartModule.Data.MySql.Migrations
+{
+    public partial class Initial : Migration
+    {
+        /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            CartTables.Up(migrationBuilder);
+        }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            CartTables.Down(migrationBuilder);
+        }
+    }
+}
