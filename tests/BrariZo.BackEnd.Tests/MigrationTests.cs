@@ -12,6 +12,16 @@ namespace BrariZo.BackEnd.Tests;
 // Against the fresh test databases that BRARIZO_TEST_MYSQL and BRARIZO_TEST_POSTGRESQL name (see README).
 public class MigrationTests
 {
+    // Some columns of the Orders and cart tables, by table.
+    private static readonly Dictionary<string, string[]> OrderAndCartColumns = new()
+    {
+        ["CustomerOrder"] = ["Id", "Number", "ShoppingCartId", "RowVersion", "Total", "TaxPercentRate"],
+        ["OrderLineItem"] = ["Id", "CustomerOrderId", "Sku", "Price", "Weight"],
+        ["OrderConfigurationItem"] = ["Id", "LineItemId", "SectionId", "Type"],
+        ["Cart"] = ["Id", "StoreId", "CustomerId", "Currency", "Status"],
+        ["CartLineItem"] = ["Id", "ShoppingCartId", "ProductId", "Quantity", "Price"],
+    };
+
     private static string ConnectionString(string variable) => Environment.GetEnvironmentVariable(variable) ?? throw new InvalidOperationException($"Set {variable} to a fresh test database's connection string.");
 
     private static IList<string> Columns(DbContext context, string table)
@@ -72,13 +82,8 @@ public class MigrationTests
                 ["OrderDbContext"] = ["20230221142500_Initial"],
                 ["SecurityDbContext"] = ["20221128141556_Initial"],
             },
-            new Dictionary<string, string[]>
+            new Dictionary<string, string[]>(OrderAndCartColumns)
             {
-                ["CustomerOrder"] = ["Id", "Number", "ShoppingCartId", "RowVersion", "Total", "TaxPercentRate"],
-                ["OrderLineItem"] = ["Id", "CustomerOrderId", "Sku", "Price", "Weight"],
-                ["OrderConfigurationItem"] = ["Id", "LineItemId", "SectionId", "Type"],
-                ["Cart"] = ["Id", "StoreId", "CustomerId", "Currency", "Status"],
-                ["CartLineItem"] = ["Id", "ShoppingCartId", "ProductId", "Quantity", "Price"],
                 ["AspNetUsers"] = ["Id", "NormalizedUserName", "PasswordHash", "LockoutEnd", "AccessFailedCount"],
                 ["AspNetRoleClaims"] = ["Id", "RoleId", "ClaimType", "ClaimValue"],
                 ["AspNetUserTokens"] = ["UserId", "LoginProvider", "Name", "Value"],
@@ -90,14 +95,7 @@ public class MigrationTests
     {
         MigrateAndBack("postgresql", ConnectionString("BRARIZO_TEST_POSTGRESQL"),
             new Dictionary<string, string[]> { ["CartDbContext"] = ["20230221133806_Initial"], ["OrderDbContext"] = ["20230221142522_Initial"] },
-            new Dictionary<string, string[]>
-            {
-                ["CustomerOrder"] = ["Id", "Number", "ShoppingCartId", "RowVersion", "Total", "TaxPercentRate"],
-                ["OrderLineItem"] = ["Id", "CustomerOrderId", "Sku", "Price", "Weight"],
-                ["OrderConfigurationItem"] = ["Id", "LineItemId", "SectionId", "Type"],
-                ["Cart"] = ["Id", "StoreId", "CustomerId", "Currency", "Status"],
-                ["CartLineItem"] = ["Id", "ShoppingCartId", "ProductId", "Quantity", "Price"],
-            });
+            OrderAndCartColumns);
     }
 
     [Fact]

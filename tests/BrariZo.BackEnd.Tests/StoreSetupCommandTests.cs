@@ -39,7 +39,7 @@ public class StoreSetupCommandTests
     {
         var result = await RunAsync("../../../../../stubs/store-setup.json", "plan", "new-store", """{"basics": {"name": "New"}, "shipping": {"methods": []}, "tax": {}}""");
 
-        Assert.Contains("\"Unknown section \\u0027tax\\u0027.\"", result);
+        Assert.Contains("\"Unknown section 'tax'.\"", result);
         Assert.Contains("\"A new store needs the catalog section.\"", result);
     }
 }
