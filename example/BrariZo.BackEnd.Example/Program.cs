@@ -9,7 +9,6 @@ using System.Text.Json.Serialization;
 using System.Threading.Tasks;
 using BrariZo.CatalogModule.Core.Services;
 using BrariZo.CatalogModule.Data.MCP.StoreSetup;
-using BrariZo.MCP.Core.Models;
 using BrariZo.Platform.Core.Common;
 using BrariZo.Platform.Core.Settings;
 using BrariZo.ShippingModule.Core.Services;

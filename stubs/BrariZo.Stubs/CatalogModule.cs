@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using BrariZo.CatalogModule.Core.Model;
 using BrariZo.CatalogModule.Core.Model.Search;
 using BrariZo.CatalogModule.Core.Search;
-using BrariZo.CatalogModule.Core.Services;
 using BrariZo.Platform.Core.Common;
 using BrariZo.Platform.Core.GenericCrud;
 

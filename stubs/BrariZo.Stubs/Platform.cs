@@ -2,7 +2,6 @@
 // and settings registry): only the members this project calls, kept in memory.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Threading.Tasks;
 
 namespace BrariZo.Platform.Core.Common

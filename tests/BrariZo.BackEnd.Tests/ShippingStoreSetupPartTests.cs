@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using BrariZo.ShippingModule.Core.MCP.StoreSetup;
-using BrariZo.ShippingModule.Data.MCP.StoreSetup;
 using BrariZo.StoreModule.Core.Model;
 using Xunit;
 
