@@ -83,20 +83,7 @@ namespace BrariZo.CatalogModule.Core.Services
 
         public Task SaveChangesAsync(IList<Catalog> catalogs)
         {
-            foreach (var catalog in catalogs)
-            {
-                var index = Catalogs.ToList().FindIndex(x => x.Id.EqualsIgnoreCase(catalog.Id));
-                if (index < 0)
-                {
-                    Catalogs.Add(catalog.CloneTyped());
-                }
-                else
-                {
-                    Catalogs[index] = catalog.CloneTyped();
-                }
-            }
-
-            return Task.CompletedTask;
+            return InMemoryCrud.SaveChangesAsync(Catalogs, catalogs, (x, y) => x.Id.EqualsIgnoreCase(y.Id));
         }
 
         public Task<IList<Catalog>> SearchAllNoCloneAsync(CatalogSearchCriteria criteria)

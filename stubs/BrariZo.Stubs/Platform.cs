@@ -2,7 +2,9 @@
 // and settings registry): only the members this project calls, kept in memory.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
+using BrariZo.Platform.Core.Common;
 
 namespace BrariZo.Platform.Core.Common
 {
@@ -27,6 +29,28 @@ namespace BrariZo.Platform.Core.GenericCrud
     {
         // Every object the criteria match, as stored: the caller clones what it changes.
         Task<IList<TModel>> SearchAllNoCloneAsync(TCriteria criteria);
+    }
+
+    public static class InMemoryCrud
+    {
+        // Stores a copy of each saved object in place of the stored one that isSame matches, or adds it.
+        public static Task SaveChangesAsync<TModel>(IList<TModel> stored, IEnumerable<TModel> saved, Func<TModel, TModel, bool> isSame) where TModel : ICloneable
+        {
+            foreach (var model in saved)
+            {
+                var index = Enumerable.Range(0, stored.Count).FirstOrDefault(i => isSame(stored[i], model), -1);
+                if (index < 0)
+                {
+                    stored.Add(model.CloneTyped());
+                }
+                else
+                {
+                    stored[index] = model.CloneTyped();
+                }
+            }
+
+            return Task.CompletedTask;
+        }
     }
 }
 

@@ -75,20 +75,7 @@ namespace BrariZo.ShippingModule.Core.Services
 
         public Task SaveChangesAsync(IList<ShippingMethod> methods)
         {
-            foreach (var method in methods)
-            {
-                var index = StoreMethods.ToList().FindIndex(x => x.StoreId.EqualsIgnoreCase(method.StoreId) && x.Code.EqualsIgnoreCase(method.Code));
-                if (index < 0)
-                {
-                    StoreMethods.Add(method.CloneTyped());
-                }
-                else
-                {
-                    StoreMethods[index] = method.CloneTyped();
-                }
-            }
-
-            return Task.CompletedTask;
+            return InMemoryCrud.SaveChangesAsync(StoreMethods, methods, (x, y) => x.StoreId.EqualsIgnoreCase(y.StoreId) && x.Code.EqualsIgnoreCase(y.Code));
         }
     }
 }
