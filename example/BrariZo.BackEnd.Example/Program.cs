@@ -74,17 +74,11 @@ public static class Program
     public static async Task<object> StoreSetupAsync(string dataPath, string command, string[] args)
     {
         var data = JsonSerializer.Deserialize<StoreSetupData>(File.ReadAllText(dataPath), Json);
-        var catalogs = new CatalogService { Catalogs = data.Catalogs };
-        var stores = new StoreSearchService { Stores = data.Stores };
-        var shipping = new ShippingMethodsService { RegisteredMethods = data.ShippingMethods, StoreMethods = data.StoreShippingMethods };
-        var findings = new StoreSetupFindings();
-        IStoreSetupChoices[] parts =
-        [
-            new CatalogStoreSetupPart(catalogs, catalogs, stores, findings),
-            new ShippingStoreSetupPart(shipping, shipping, shipping, new SettingsRegistrar { SettingsByType = data.ShippingSettings }, new StoreSetupSettings(), findings),
-        ];
+        var parts = CreateParts(new CatalogService { Catalogs = data.Catalogs }, new StoreSearchService { Stores = data.Stores },
+            new ShippingMethodsService { RegisteredMethods = data.ShippingMethods, StoreMethods = data.StoreShippingMethods },
+            new SettingsRegistrar { SettingsByType = data.ShippingSettings });
 
-        var store = args.Length > 0 ? stores.Stores.FirstOrDefault(x => x.Id == args[0]) : null;
+        var store = args.Length > 0 ? data.Stores.FirstOrDefault(x => x.Id == args[0]) : null;
         switch (command, args.Length)
         {
             case ("options", 0):
@@ -101,6 +95,18 @@ public static class Program
             default:
                 return null;
         }
+    }
+
+    // The store-setup parts, in the order the host calls them, over the stand-ins.
+    public static IStoreSetupChoices[] CreateParts(CatalogService catalogs, StoreSearchService stores, ShippingMethodsService shipping, SettingsRegistrar settings)
+    {
+        var findings = new StoreSetupFindings();
+
+        return
+        [
+            new CatalogStoreSetupPart(catalogs, catalogs, stores, findings),
+            new ShippingStoreSetupPart(shipping, shipping, shipping, settings, new StoreSetupSettings(), findings),
+        ];
     }
 
     private static async Task<IDictionary<string, object>> ForEachPart<T>(IEnumerable<IStoreSetupChoices> parts, Func<IStoreSetupChoices, Task<T>> call)

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using BrariZo.BackEnd.Example;
 using BrariZo.CatalogModule.Core.Model;
 using BrariZo.CatalogModule.Core.Services;
 using BrariZo.CatalogModule.Data.MCP.StoreSetup;
@@ -20,8 +22,8 @@ public class StandIns
     public ShippingMethodsService Shipping { get; } = new();
     public SettingsRegistrar Settings { get; } = new();
 
-    public IStoreSetupChoices CatalogPart => new CatalogStoreSetupPart(Catalogs, Catalogs, Stores, new StoreSetupFindings());
-    public IStoreSetupChoices ShippingPart => new ShippingStoreSetupPart(Shipping, Shipping, Shipping, Settings, new StoreSetupSettings(), new StoreSetupFindings());
+    public IStoreSetupChoices CatalogPart => Program.CreateParts(Catalogs, Stores, Shipping, Settings).Single(x => x.Name == CatalogStoreSetupPart.PartName);
+    public IStoreSetupChoices ShippingPart => Program.CreateParts(Catalogs, Stores, Shipping, Settings).Single(x => x.Name == ShippingStoreSetupPart.PartName);
 
     public static Catalog Catalog(string id, string name, params string[] languages)
     {
