@@ -70,7 +70,22 @@ namespace BrariZo.ShippingModule.Core.Services
 
         public Task<IList<ShippingMethod>> SearchAllNoCloneAsync(ShippingMethodsSearchCriteria criteria)
         {
-            return Task.FromResult<IList<ShippingMethod>>(StoreMethods.Where(x => x.StoreId.EqualsIgnoreCase(criteria.StoreId)).ToList());
+            // Every installed method for the store: its saved method, else an inactive copy of the
+            // registered one with no settings.
+            return Task.FromResult<IList<ShippingMethod>>(RegisteredMethods
+                .Select(registered => StoreMethods.FirstOrDefault(x => x.StoreId.EqualsIgnoreCase(criteria.StoreId) && x.Code.EqualsIgnoreCase(registered.Code))
+                    ?? NewStoreMethod(registered, criteria.StoreId))
+                .ToList());
+        }
+
+        private static ShippingMethod NewStoreMethod(ShippingMethod registered, string storeId)
+        {
+            var result = registered.CloneTyped();
+            result.StoreId = storeId;
+            result.IsActive = false;
+            result.Settings = [];
+
+            return result;
         }
 
         public Task SaveChangesAsync(IList<ShippingMethod> methods)
