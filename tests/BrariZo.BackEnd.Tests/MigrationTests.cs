@@ -22,6 +22,8 @@ public class MigrationTests
         ["CartLineItem"] = ["Id", "ShoppingCartId", "ProductId", "Quantity", "Price"],
     };
 
+    private static IEnumerable<string> Lines(string sql) => sql.ReplaceLineEndings("\n").Split('\n').Where(x => x.Trim().Length > 0);
+
     private static string ConnectionString(string variable) => Environment.GetEnvironmentVariable(variable) ?? throw new InvalidOperationException($"Set {variable} to a fresh test database's connection string.");
 
     private static IList<string> Columns(DbContext context, string table)
@@ -99,15 +101,23 @@ public class MigrationTests
     }
 
     [Fact]
-    public void Script_SqlServer_CreatesTheOrdersTablesThenAddsSectionName()
+    public void Script_SqlServer_OrdersMatchTheTargetModelOfAddConfigurationItemSectionName()
     {
-        var script = MigrationCommands.Script("sqlserver");
+        using var context = MigrationCommands.CreateContexts("sqlserver", null).Single(x => x.GetType().Name == "OrderDbContext");
+        var migrations = context.GetService<IMigrationsAssembly>();
+        var migration = migrations.CreateMigration(migrations.Migrations["20260604145413_AddConfigurationItemSectionName"], context.Database.ProviderName);
+        var model = context.GetService<IModelRuntimeInitializer>().Initialize(migration.TargetModel, designTime: true);
+        var operations = context.GetService<IMigrationsModelDiffer>().GetDifferences(null, model.GetRelationalModel());
+        var expected = Lines(string.Join("\n", context.GetService<IMigrationsSqlGenerator>().Generate(operations, model).Select(x => x.CommandText)));
+        var history = context.GetService<IHistoryRepository>();
+        var historyLines = Lines(history.GetCreateIfNotExistsScript())
+            .Concat(migrations.Migrations.Keys.SelectMany(x => Lines(history.GetInsertScript(new HistoryRow(x, ProductInfo.GetVersion())))))
+            .Concat(["BEGIN TRANSACTION;", "COMMIT;", "GO"]);
+        var script = Lines(context.GetService<IMigrator>().GenerateScript()).Except(historyLines).ToList();
 
-        var created = script.IndexOf("CREATE TABLE [OrderConfigurationItem] (", StringComparison.Ordinal);
-        var added = script.IndexOf("ALTER TABLE [OrderConfigurationItem] ADD [SectionName] nvarchar(256) NULL;", StringComparison.Ordinal);
-        Assert.InRange(created, 0, added);
-        Assert.Contains("[Total] Money NOT NULL", script);
-        Assert.Contains("WHERE [CustomerOrderId] IS NOT NULL", script);
+        // Beside its history and transaction lines, the script differs only in adding SectionName by ALTER TABLE.
+        Assert.Equal(["    [SectionName] nvarchar(256) NULL,"], expected.Except(script));
+        Assert.Equal(["ALTER TABLE [OrderConfigurationItem] ADD [SectionName] nvarchar(256) NULL;"], script.Except(expected));
     }
 
     [Fact]

@@ -778,15 +778,15 @@ public static class OrderTables
                     principalColumn: "Id",
                     onDelete: ReferentialAction.Cascade);
                 table.ForeignKey(
-                    name: "FK_OrderShipmentItem_OrderShipment_ShipmentId",
-                    column: x => x.ShipmentId,
-                    principalTable: "OrderShipment",
-                    principalColumn: "Id",
-                    onDelete: ReferentialAction.Cascade);
-                table.ForeignKey(
                     name: "FK_OrderShipmentItem_OrderShipmentPackage_ShipmentPackageId",
                     column: x => x.ShipmentPackageId,
                     principalTable: "OrderShipmentPackage",
+                    principalColumn: "Id",
+                    onDelete: ReferentialAction.Cascade);
+                table.ForeignKey(
+                    name: "FK_OrderShipmentItem_OrderShipment_ShipmentId",
+                    column: x => x.ShipmentId,
+                    principalTable: "OrderShipment",
                     principalColumn: "Id",
                     onDelete: ReferentialAction.Cascade);
             });
