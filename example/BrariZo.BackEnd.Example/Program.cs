@@ -78,7 +78,8 @@ public static class Program
             new ShippingMethodsService { RegisteredMethods = data.ShippingMethods, StoreMethods = data.StoreShippingMethods },
             new SettingsRegistrar { SettingsByType = data.ShippingSettings });
 
-        var store = args.Length > 0 ? data.Stores.FirstOrDefault(x => x.Id == args[0]) : null;
+        // Store ids match ignoring case, as the parts compare them.
+        var store = args.Length > 0 ? data.Stores.FirstOrDefault(x => x.Id.EqualsIgnoreCase(args[0])) : null;
         switch (command, args.Length)
         {
             case ("options", 0):
@@ -125,7 +126,7 @@ public static class Program
         var context = AbstractTypeFactory<StoreSetupContext>.TryCreateInstance();
         context.IsNewStore = store == null;
         context.Store = store ?? AbstractTypeFactory<Store>.TryCreateInstance();
-        context.Store.Id = storeId;
+        context.Store.Id ??= storeId;
 
         var errors = sections.Select(x => x.Key).Where(x => x != "basics" && parts.All(part => part.Name != x)).Select(x => $"Unknown section '{x}'.").ToList();
         if (sections["basics"] is JsonObject basics)

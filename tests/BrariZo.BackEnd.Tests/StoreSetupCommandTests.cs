@@ -34,6 +34,18 @@ public class StoreSetupCommandTests
     }
 
     [Fact]
+    public async Task StoreIds_MatchIgnoringCase_AsThePartsCompareThem()
+    {
+        var data = Path.GetTempFileName();
+        File.Copy("../../../../../stubs/store-setup.json", data, true);
+
+        Assert.NotNull(await Program.StoreSetupAsync(data, "state", ["B2C-STORE"]));
+        Assert.Contains("\"applied\": true", await RunAsync(data, "apply", "B2C-Store", """{"basics": {"name": "B2C shop"}}"""));
+        Assert.DoesNotContain("B2C-Store", File.ReadAllText(data));
+        Assert.Contains("B2C shop", File.ReadAllText(data));
+    }
+
+    [Fact]
     public async Task Plan_ForANewStore_NeedsTheRequiredParts()
     {
         var result = await RunAsync("../../../../../stubs/store-setup.json", "plan", "new-store", """{"basics": {"name": "New"}, "shipping": {"methods": []}, "tax": {}}""");
