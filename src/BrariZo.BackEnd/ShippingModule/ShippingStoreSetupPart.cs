@@ -33,7 +33,7 @@ public class ShippingStoreSetupPart(
     private readonly IShippingMethodsSearchService ShippingMethodsSearchService = shippingMethodsSearchService;
     private readonly IShippingMethodsService ShippingMethodsService = shippingMethodsService;
     private readonly ISettingsRegistrar SettingsRegistrar = settingsRegistrar;
-    private readonly IStoreSetupSettings SettingsDescriber = setupSettings;
+    private readonly IStoreSetupSettings SetupSettings = setupSettings;
     private readonly IStoreSetupFindings FindingFactory = setupFindings;
 
     public virtual string Name => PartName;
@@ -68,7 +68,7 @@ public class ShippingStoreSetupPart(
             choice.Value = registered.Code;
             choice.Title = registered.Name;
             choice.Description = registered.Description;
-            choice.Settings = SettingsDescriber.DescribeAll(GetSettingDescriptors(registered));
+            choice.Settings = SetupSettings.DescribeAll(GetSettingDescriptors(registered));
 
             choices.Add(choice);
         }
@@ -118,7 +118,7 @@ public class ShippingStoreSetupPart(
 
         foreach (var method in active)
         {
-            var (emptyRequired, secretCount) = SettingsDescriber.GetEmptyRequiredSettings(method, GetSettingDescriptors(method));
+            var (emptyRequired, secretCount) = SetupSettings.GetEmptyRequiredSettings(method, GetSettingDescriptors(method));
 
             if (emptyRequired.Count == 0 && secretCount == 0)
             {
@@ -271,7 +271,7 @@ public class ShippingStoreSetupPart(
             method.Priority = planned.Priority;
         }
 
-        SettingsDescriber.CopySettings(planned, method, fields);
+        SetupSettings.CopySettings(planned, method, fields);
     }
 
     /// <summary>
@@ -312,7 +312,7 @@ public class ShippingStoreSetupPart(
 
     protected virtual void PlanSettings(ShippingStoreSetupPlan plan, ShippingMethod method, IDictionary<string, object> settings)
     {
-        SettingsDescriber.PlanSettings(plan, method, GetSettingDescriptors(method), settings, GetFieldPrefix(method.Code),
+        SetupSettings.PlanSettings(plan, method, GetSettingDescriptors(method), settings, GetFieldPrefix(method.Code),
             $"Shipping method '{method.Code}'", "get_store_setup_options");
     }
 
@@ -346,7 +346,7 @@ public class ShippingStoreSetupPart(
         var sectionMethod = AbstractTypeFactory<ShippingStoreSetupMethod>.TryCreateInstance();
         sectionMethod.Code = method.Code;
         sectionMethod.Priority = method.Priority;
-        sectionMethod.Settings = SettingsDescriber.GetValues(method, GetSettingDescriptors(method));
+        sectionMethod.Settings = SetupSettings.GetValues(method, GetSettingDescriptors(method));
 
         return sectionMethod;
     }
