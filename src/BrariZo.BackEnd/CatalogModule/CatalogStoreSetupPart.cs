@@ -27,7 +27,7 @@ public class CatalogStoreSetupPart : IStoreSetupChoices
     // Catalog::Name is nvarchar(128).
     public const int MaxNameLength = 128;
 
-    // The catalog moves store.Catalog is changed.
+    // The catalog moves - store.Catalog is changed.
     public const string StoreCatalogField = "store_catalog";
 
     // The name moves - the catalog's name is changed.
@@ -105,8 +105,8 @@ public class CatalogStoreSetupPart : IStoreSetupChoices
 
         // A plan in the context wins over the stored catalog, so a check during setup sees the
         // planned catalog, including one not saved yet and languages already added to it.
-        var catalog = context.Plans.TryGetValue(PartName, out var plan) && plan is CatalogStoreSetupPlan { Catalog: { } backOfficeCatalog }
-            ? backOfficeCatalog
+        var catalog = context.Plans.TryGetValue(PartName, out var plan) && plan is CatalogStoreSetupPlan { Catalog: { } plannedCatalog }
+            ? plannedCatalog
             : await GetCatalogAsync(store.Catalog);
 
         if (catalog == null)
@@ -426,7 +426,7 @@ public class CatalogStoreSetupPart : IStoreSetupChoices
 
     protected virtual string DescribeExisting(Catalog catalog, int otherStores)
     {
-        var kind = catalog.IsVirtual ? "virtual catalog" : PartName;
+        var kind = catalog.IsVirtual ? "virtual catalog" : "catalog";
         var shared = otherStores switch
         {
             0 => "used by no other store",
@@ -494,9 +494,7 @@ public class CatalogStoreSetupPart : IStoreSetupChoices
     protected virtual bool IsValidName(string name)
     {
         // Length in UTF-16 characters after trimming; 129 characters fail.
-        var length = name.Length;
-
-        return length > 0 && length <= MaxNameLength;
+        return name.Length > 0 && name.Length <= MaxNameLength;
     }
 
     // Catalog names compare trimmed.
