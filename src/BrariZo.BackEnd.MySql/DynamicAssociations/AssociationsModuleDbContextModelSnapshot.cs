@@ -18,80 +18,79 @@ internal class AssociationsModuleDbContextModelSnapshot : ModelSnapshot
             .HasAnnotation("ProductVersion", "6.0.0")
             .HasAnnotation("Relational:MaxIdentifierLength", 64);
 
-        _ = modelBuilder.Entity("BrariZo.DynamicAssociationsModule.Data.Model.AssociationEntity", b =>
+        modelBuilder.Entity("BrariZo.DynamicAssociationsModule.Data.Model.AssociationEntity", b =>
         {
             // The key is a string of up to 128 characters generated on add.
-            _ = b.Property<string>("Id")
+            b.Property<string>("Id")
                 .ValueGeneratedOnAdd()
                 .HasMaxLength(128)
                 .HasColumnType("varchar(128)");
 
-            _ = b.Property<string>("AssociationType")
+            b.Property<string>("AssociationType")
                 .IsRequired()
                 .HasMaxLength(128)
                 .HasColumnType("varchar(128)");
 
-            _ = b.Property<string>("CreatedBy")
+            b.Property<string>("CreatedBy")
                 .HasMaxLength(64)
                 .HasColumnType("varchar(64)");
 
-            _ = b.Property<DateTime>("CreatedDate")
+            b.Property<DateTime>("CreatedDate")
                 .HasColumnType("datetime(6)");
 
-
-            _ = b.Property<string>("Description")
+            b.Property<string>("Description")
                 .HasMaxLength(1024)
                 .HasColumnType("varchar(1024)");
 
             // StartDate and EndDate are nullable, so a null on either side leaves that end of the
             // rule's date window open.
-            _ = b.Property<DateTime?>("EndDate")
+            b.Property<DateTime?>("EndDate")
                 .HasColumnType("datetime(6)");
 
             // Matching conditions are stored as serialized text with no length cap, so longtext is
             // used instead of varchar.
-            _ = b.Property<string>("ExpressionTreeSerialized")
+            b.Property<string>("ExpressionTreeSerialized")
                 .HasColumnType("longtext");
 
             // MySQL has no boolean type, so IsActive maps to tinyint(1), holding 0 or 1.
-            _ = b.Property<bool>("IsActive")
+            b.Property<bool>("IsActive")
                 .HasColumnType("tinyint(1)");
 
-            _ = b.Property<string>("ModifiedBy")
+            b.Property<string>("ModifiedBy")
                 .HasMaxLength(64)
                 .HasColumnType("varchar(64)");
 
-            _ = b.Property<DateTime?>("ModifiedDate")
+            b.Property<DateTime?>("ModifiedDate")
                 .HasColumnType("datetime(6)");
 
-            _ = b.Property<string>("Name")
+            b.Property<string>("Name")
                 .IsRequired()
                 .HasMaxLength(128)
                 .HasColumnType("varchar(128)");
 
-            _ = b.Property<string>("OuterId")
+            b.Property<string>("OuterId")
                 .HasMaxLength(128)
                 .HasColumnType("varchar(128)");
 
-            _ = b.Property<int>("Priority")
+            b.Property<int>("Priority")
                 .HasColumnType("int");
 
-            _ = b.Property<DateTime?>("StartDate")
+            b.Property<DateTime?>("StartDate")
                 .HasColumnType("datetime(6)");
 
-            _ = b.Property<string>("StoreId")
+            b.Property<string>("StoreId")
                 .IsRequired()
                 .HasMaxLength(128)
                 .HasColumnType("varchar(128)");
 
-            _ = b.HasKey("Id");
+            b.HasKey("Id");
 
             // Lookups filter by store and rule type together, so StoreId leads the index;
             // reordering the columns would stop store-only queries from using it.
-            _ = b.HasIndex("StoreId", "AssociationType")
+            b.HasIndex("StoreId", "AssociationType")
                 .HasDatabaseName("IX_StoreId_AssociationType");
 
-            _ = b.ToTable("DynamicAssociation");
+            b.ToTable("DynamicAssociation");
         });
     }
 }
