@@ -48,6 +48,7 @@ namespace BrariZo.OrdersModule.Data.SqlServer.Migrations
         /// <inheritdoc />
         protected override void BuildTargetModel(ModelBuilder modelBuilder)
         {
+#pragma warning disable 612, 618
             // BuildTargetModel records the model as it stands after Up has run. EF compares the
             // next model change against this snapshot, so it has to describe exactly what Up
             // leaves in the database. The value 128 is SQL Server's limit on identifier length. EF
@@ -131,7 +132,7 @@ namespace BrariZo.OrdersModule.Data.SqlServer.Migrations
                     b.HasIndex("ShipmentId");
 
                     // Passing a null schema places the table in the connection's default schema.
-                    RelationalEntityTypeBuilderExtensions.ToTable(b, "OrderAddress", (string)null);
+                    b.ToTable("OrderAddress", (string)null);
                 });
 
             modelBuilder.Entity("BrariZo.OrdersModule.Data.Model.CaptureEntity", b =>
@@ -197,9 +198,9 @@ namespace BrariZo.OrdersModule.Data.SqlServer.Migrations
                     // Captures with no order are never checked against each other. For example,
                     // two rows with TransactionId T and order O conflict. Two rows with
                     // TransactionId T and a NULL order are both accepted.
-                    RelationalIndexBuilderExtensions.HasFilter(b.HasIndex("TransactionId", "CustomerOrderId").IsUnique(), "[CustomerOrderId] IS NOT NULL");
+                    b.HasIndex("TransactionId", "CustomerOrderId").IsUnique().HasFilter("[CustomerOrderId] IS NOT NULL");
 
-                    RelationalEntityTypeBuilderExtensions.ToTable(b, "OrderCapture", (string)null);
+                    b.ToTable("OrderCapture", (string)null);
                 });
 
             modelBuilder.Entity("BrariZo.OrdersModule.Data.Model.CaptureItemEntity", b =>
@@ -232,7 +233,7 @@ namespace BrariZo.OrdersModule.Data.SqlServer.Migrations
 
                     b.HasIndex("LineItemId");
 
-                    RelationalEntityTypeBuilderExtensions.ToTable(b, "OrderCaptureItem", (string)null);
+                    b.ToTable("OrderCaptureItem", (string)null);
                 });
 
             modelBuilder.Entity("BrariZo.OrdersModule.Data.Model.ConfigurationItemEntity", b =>
@@ -291,7 +292,7 @@ namespace BrariZo.OrdersModule.Data.SqlServer.Migrations
 
                     b.HasIndex("LineItemId");
 
-                    RelationalEntityTypeBuilderExtensions.ToTable(b, "OrderConfigurationItem", (string)null);
+                    b.ToTable("OrderConfigurationItem", (string)null);
                 });
 
             modelBuilder.Entity("BrariZo.OrdersModule.Data.Model.ConfigurationItemFileEntity", b =>
@@ -322,7 +323,7 @@ namespace BrariZo.OrdersModule.Data.SqlServer.Migrations
 
                     b.HasIndex("ConfigurationItemId");
 
-                    RelationalEntityTypeBuilderExtensions.ToTable(b, "OrderConfigurationItemFile", (string)null);
+                    b.ToTable("OrderConfigurationItemFile", (string)null);
                 });
 
             modelBuilder.Entity("BrariZo.OrdersModule.Data.Model.CustomerOrderEntity", b =>
@@ -447,7 +448,7 @@ namespace BrariZo.OrdersModule.Data.SqlServer.Migrations
                     // not unique, so duplicate OuterId values are accepted.
                     b.HasIndex("OuterId");
 
-                    RelationalEntityTypeBuilderExtensions.ToTable(b, "CustomerOrder", (string)null);
+                    b.ToTable("CustomerOrder", (string)null);
                 });
 
             modelBuilder.Entity("BrariZo.OrdersModule.Data.Model.DiscountEntity", b =>
@@ -488,7 +489,7 @@ namespace BrariZo.OrdersModule.Data.SqlServer.Migrations
 
                     b.HasIndex("ShipmentId");
 
-                    RelationalEntityTypeBuilderExtensions.ToTable(b, "OrderDiscount", (string)null);
+                    b.ToTable("OrderDiscount", (string)null);
                 });
 
             modelBuilder.Entity("BrariZo.OrdersModule.Data.Model.FeeDetailEntity", b =>
@@ -524,7 +525,7 @@ namespace BrariZo.OrdersModule.Data.SqlServer.Migrations
 
                     b.HasIndex("ShipmentId");
 
-                    RelationalEntityTypeBuilderExtensions.ToTable(b, "OrderFeeDetail", (string)null);
+                    b.ToTable("OrderFeeDetail", (string)null);
                 });
 
             modelBuilder.Entity("BrariZo.OrdersModule.Data.Model.LineItemEntity", b =>
@@ -638,7 +639,7 @@ namespace BrariZo.OrdersModule.Data.SqlServer.Migrations
                     // also serves the cascade delete from CustomerOrder.
                     b.HasIndex("CustomerOrderId");
 
-                    RelationalEntityTypeBuilderExtensions.ToTable(b, "OrderLineItem", (string)null);
+                    b.ToTable("OrderLineItem", (string)null);
                 });
 
             modelBuilder.Entity("BrariZo.OrdersModule.Data.Model.OrderDynamicPropertyObjectValueEntity", b =>
@@ -719,19 +720,19 @@ namespace BrariZo.OrdersModule.Data.SqlServer.Migrations
 
                     // The index name is set explicitly instead of using EF's default name.
                     // Renaming it here makes the next migration drop and recreate the index.
-                    RelationalIndexBuilderExtensions.HasDatabaseName(b.HasIndex("ObjectType", "CustomerOrderId"), "IX_OrderDynamicProperty_ObjectType_CustomerOrderId");
+                    b.HasIndex("ObjectType", "CustomerOrderId").HasDatabaseName("IX_OrderDynamicProperty_ObjectType_CustomerOrderId");
 
-                    RelationalIndexBuilderExtensions.HasDatabaseName(b.HasIndex("ObjectType", "LineItemId"), "IX_OrderDynamicProperty_ObjectType_LineItemId");
+                    b.HasIndex("ObjectType", "LineItemId").HasDatabaseName("IX_OrderDynamicProperty_ObjectType_LineItemId");
 
-                    RelationalIndexBuilderExtensions.HasDatabaseName(b.HasIndex("ObjectType", "ObjectId"), "IX_OrderDynamicProperty_ObjectType_ObjectId");
+                    b.HasIndex("ObjectType", "ObjectId").HasDatabaseName("IX_OrderDynamicProperty_ObjectType_ObjectId");
 
-                    RelationalIndexBuilderExtensions.HasDatabaseName(b.HasIndex("ObjectType", "PaymentInId"), "IX_OrderDynamicProperty_ObjectType_PaymentInId");
+                    b.HasIndex("ObjectType", "PaymentInId").HasDatabaseName("IX_OrderDynamicProperty_ObjectType_PaymentInId");
 
-                    RelationalIndexBuilderExtensions.HasDatabaseName(b.HasIndex("ObjectType", "RefundId"), "IX_OrderDynamicProperty_ObjectType_RefundId");
+                    b.HasIndex("ObjectType", "RefundId").HasDatabaseName("IX_OrderDynamicProperty_ObjectType_RefundId");
 
-                    RelationalIndexBuilderExtensions.HasDatabaseName(b.HasIndex("ObjectType", "ShipmentId"), "IX_OrderDynamicProperty_ObjectType_ShipmentId");
+                    b.HasIndex("ObjectType", "ShipmentId").HasDatabaseName("IX_OrderDynamicProperty_ObjectType_ShipmentId");
 
-                    RelationalEntityTypeBuilderExtensions.ToTable(b, "OrderDynamicPropertyObjectValue", (string)null);
+                    b.ToTable("OrderDynamicPropertyObjectValue", (string)null);
                 });
 
             modelBuilder.Entity("BrariZo.OrdersModule.Data.Model.PaymentGatewayTransactionEntity", b =>
@@ -784,7 +785,7 @@ namespace BrariZo.OrdersModule.Data.SqlServer.Migrations
 
                     b.HasIndex("PaymentInId");
 
-                    RelationalEntityTypeBuilderExtensions.ToTable(b, "OrderPaymentGatewayTransaction", (string)null);
+                    b.ToTable("OrderPaymentGatewayTransaction", (string)null);
                 });
 
             modelBuilder.Entity("BrariZo.OrdersModule.Data.Model.PaymentInEntity", b =>
@@ -879,7 +880,7 @@ namespace BrariZo.OrdersModule.Data.SqlServer.Migrations
 
                     b.HasIndex("ShipmentId");
 
-                    RelationalEntityTypeBuilderExtensions.ToTable(b, "OrderPaymentIn", (string)null);
+                    b.ToTable("OrderPaymentIn", (string)null);
                 });
 
             modelBuilder.Entity("BrariZo.OrdersModule.Data.Model.RefundEntity", b =>
@@ -944,9 +945,9 @@ namespace BrariZo.OrdersModule.Data.SqlServer.Migrations
                     // Refunds follow the same rule as captures. TransactionId is unique per order
                     // only when CustomerOrderId is set, and rows without an order are left out of
                     // the check.
-                    RelationalIndexBuilderExtensions.HasFilter(b.HasIndex("TransactionId", "CustomerOrderId").IsUnique(), "[CustomerOrderId] IS NOT NULL");
+                    b.HasIndex("TransactionId", "CustomerOrderId").IsUnique().HasFilter("[CustomerOrderId] IS NOT NULL");
 
-                    RelationalEntityTypeBuilderExtensions.ToTable(b, "OrderRefund", (string)null);
+                    b.ToTable("OrderRefund", (string)null);
                 });
 
             modelBuilder.Entity("BrariZo.OrdersModule.Data.Model.RefundItemEntity", b =>
@@ -975,7 +976,7 @@ namespace BrariZo.OrdersModule.Data.SqlServer.Migrations
 
                     b.HasIndex("RefundId");
 
-                    RelationalEntityTypeBuilderExtensions.ToTable(b, "OrderRefundItem", (string)null);
+                    b.ToTable("OrderRefundItem", (string)null);
                 });
 
             modelBuilder.Entity("BrariZo.OrdersModule.Data.Model.ShipmentEntity", b =>
@@ -1090,7 +1091,7 @@ namespace BrariZo.OrdersModule.Data.SqlServer.Migrations
 
                     b.HasIndex("OuterId");
 
-                    RelationalEntityTypeBuilderExtensions.ToTable(b, "OrderShipment", (string)null);
+                    b.ToTable("OrderShipment", (string)null);
                 });
 
             modelBuilder.Entity("BrariZo.OrdersModule.Data.Model.ShipmentItemEntity", b =>
@@ -1129,7 +1130,7 @@ namespace BrariZo.OrdersModule.Data.SqlServer.Migrations
 
                     b.HasIndex("ShipmentPackageId");
 
-                    RelationalEntityTypeBuilderExtensions.ToTable(b, "OrderShipmentItem", (string)null);
+                    b.ToTable("OrderShipmentItem", (string)null);
                 });
 
             modelBuilder.Entity("BrariZo.OrdersModule.Data.Model.ShipmentPackageEntity", b =>
@@ -1167,7 +1168,7 @@ namespace BrariZo.OrdersModule.Data.SqlServer.Migrations
 
                     b.HasIndex("ShipmentId");
 
-                    RelationalEntityTypeBuilderExtensions.ToTable(b, "OrderShipmentPackage", (string)null);
+                    b.ToTable("OrderShipmentPackage", (string)null);
                 });
 
             modelBuilder.Entity("BrariZo.OrdersModule.Data.Model.TaxDetailEntity", b =>
@@ -1201,7 +1202,7 @@ namespace BrariZo.OrdersModule.Data.SqlServer.Migrations
 
                     b.HasIndex("ShipmentId");
 
-                    RelationalEntityTypeBuilderExtensions.ToTable(b, "OrderTaxDetail", (string)null);
+                    b.ToTable("OrderTaxDetail", (string)null);
                 });
 
             modelBuilder.Entity("BrariZo.OrdersModule.Data.Model.AddressEntity", b =>
